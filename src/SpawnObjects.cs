@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class SpawnObjects : MonoBehaviour
+{
+    public GameObject[] Enemy;
+    Vector3 SpawnPos;
+    public int MinSpacing = 5;
+    public int MaxSpacing = 10;
+    public int NumObjects;
+
+    public float SpawnTime;
+    public float Timer;
+
+    void Start ()
+    {
+        SpawnTime = 4;
+        // Calls RestartGame at once, then every 4 seconds.
+        InvokeRepeating("RestartGame", 0, SpawnTime);
+    }
+
+    void Update()
+    {
+        Timer = Timer + Time.deltaTime;
+
+        if (Timer >= 100)
+        {
+            SpawnTime = SpawnTime - 0.25f;
+            Timer = 0;
+        }
+    }
+
+    public void RestartGame()
+    {           
+        // Resetting from the spawner each time keeps offsets from adding up.
+        SpawnPos = transform.position;
+
+        // Integer Random.Range excludes the maximum, so spacing is 5 to 9. An empty Enemy array
+        // makes Enemy[0] throw.
+        int SpawnSpacing = Random.Range(MinSpacing, MaxSpacing);
+        int Number = Random.Range(0, Enemy.Length);
+        
+        SpawnPos.x = SpawnPos.x + SpawnSpacing * 1f;
+        Instantiate(Enemy[Number], new Vector3(SpawnPos.x, SpawnPos.y, -592), transform.rotation);
+    }
+}
