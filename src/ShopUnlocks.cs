@@ -55,7 +55,7 @@ public class ShopUnlocks : MonoBehaviour
         // is paused.
         yield return new WaitForSecondsRealtime(1f);
         GoldScore.color = new Color(0.788f, 0.643f, 0.047f, 255f);
-        StopAllCoroutines();
+        StopCoroutine("RestoreGold");
     }
 
     void Start()
