@@ -10,7 +10,8 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    static FieldInfo[] Items = typeof(ShopUnlocks).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.Name != "gameObject").ToArray();
+    static FieldInfo[] Items = typeof(ShopUnlocks).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
+        .Where(f => f.FieldType == typeof(GameObject)).ToArray();
 
     public static ShopUnlocks BuildShop()
     {
