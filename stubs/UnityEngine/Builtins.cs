@@ -28,7 +28,6 @@ namespace UnityEngine
             return (float)Math.Sqrt((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y) + (a.z - b.z) * (a.z - b.z));
         }
 
-        /// <summary>Moves current at most maxDistanceDelta towards target, without passing it.</summary>
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
         {
             float distance = Distance(current, target);
@@ -80,7 +79,6 @@ namespace UnityEngine
     {
         static System.Random generator = new System.Random();
 
-        /// <summary>An int from min to max, max left out.</summary>
         public static int Range(int min, int max)
         {
             return generator.Next(min, max);
@@ -145,7 +143,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
 
-        /// <summary>Prints one line naming the clip in place of the sound.</summary>
         public void PlayOneShot(AudioClip clip)
         {
             Console.WriteLine("Sound: " + clip.name);
