@@ -14,7 +14,7 @@ public class SpawnObjects : MonoBehaviour
     void Start ()
     {
         SpawnTime = 4;
-        // Calls RestartGame at once, then every 4 seconds.
+        // Calls RestartGame at once, then every SpawnTime seconds.
         InvokeRepeating("RestartGame", 0, SpawnTime);
     }
 
@@ -26,6 +26,11 @@ public class SpawnObjects : MonoBehaviour
         {
             SpawnTime = SpawnTime - 0.25f;
             Timer = 0;
+            if (SpawnTime > 0)
+            {
+                CancelInvoke("RestartGame");
+                InvokeRepeating("RestartGame", 0, SpawnTime);
+            }
         }
     }
 

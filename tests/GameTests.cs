@@ -112,6 +112,9 @@ public class GameTests
         var next = Engine.Scene.Last(g => g.name == "SmallRock(Clone)");
         Assert.NotSame(rock, next);
         Assert.Equal(440, next.transform.position.y);
+
+        Engine.Run(99.8f);
+        Assert.InRange(Engine.Scene.Last(g => g.name == "SmallRock(Clone)").transform.position.y, 439, 440);
     }
 
     [Fact]

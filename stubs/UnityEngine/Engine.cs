@@ -147,7 +147,6 @@ namespace UnityEngine
         internal bool active = true;
         internal float destroyAt = float.MaxValue;
 
-        /// <summary>A new object is in play at once.</summary>
         public GameObject(string name)
         {
             this.name = name;
@@ -247,6 +246,11 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             invokes.Add(new Routine { name = methodName, at = Engine.Now + time, rate = repeatRate });
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            invokes.RemoveAll(r => r.name == methodName);
         }
 
         internal override Component Clone(GameObject to)
