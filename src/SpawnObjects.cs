@@ -14,8 +14,8 @@ public class SpawnObjects : MonoBehaviour
     void Start ()
     {
         SpawnTime = 4;
-        // Calls RestartGame at once, then every SpawnTime seconds.
-        InvokeRepeating("RestartGame", 0, SpawnTime);
+        // Calls SpawnEnemy at once, then every SpawnTime seconds.
+        InvokeRepeating("SpawnEnemy", 0, SpawnTime);
     }
 
     void Update()
@@ -28,13 +28,13 @@ public class SpawnObjects : MonoBehaviour
             Timer = 0;
             if (SpawnTime > 0)
             {
-                CancelInvoke("RestartGame");
-                InvokeRepeating("RestartGame", 0, SpawnTime);
+                CancelInvoke("SpawnEnemy");
+                InvokeRepeating("SpawnEnemy", 0, SpawnTime);
             }
         }
     }
 
-    public void RestartGame()
+    public void SpawnEnemy()
     {           
         // Resetting from the spawner each time keeps offsets from adding up.
         SpawnPos = transform.position;
