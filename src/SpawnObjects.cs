@@ -44,7 +44,7 @@ public class SpawnObjects : MonoBehaviour
         int SpawnSpacing = Random.Range(MinSpacing, MaxSpacing);
         int Number = Random.Range(0, Enemy.Length);
         
-        SpawnPos.x = SpawnPos.x + SpawnSpacing * 1f;
+        SpawnPos.x = SpawnPos.x + SpawnSpacing;
         Instantiate(Enemy[Number], new Vector3(SpawnPos.x, SpawnPos.y, -592), transform.rotation);
     }
 }
