@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The jobs, through the scenes as the example host builds them. They share one scene and one save
-// file, so they stay in this one class, which runs one test at a time.
+// The game, played through the scenes as the example host builds them. The tests share one scene
+// and one save file, so they stay in this one class, which runs one test at a time.
 public class GameTests
 {
     StringWriter output = new StringWriter();
